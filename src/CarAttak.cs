@@ -126,7 +126,7 @@ public class CarAttak : MonoBehaviour
         float distanceToTarget = 0;
         float distanceToTargetHelpet = 0;
 
-        for (int i = 0; i < gameManagerSkript.carList.Length; i++)
+        for (int i = 0; i < gameManagerSkript.carList.Count; i++)
         {
             if(gameManagerSkript.carList[i].GO!=selfGO)
             {
