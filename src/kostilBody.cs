@@ -24,8 +24,8 @@ public class kostilBody : MonoBehaviour
     {
         while (true)
         {
-            curentVelosVector3 = SelfRigidbody.velocity;
             yield return new WaitForFixedUpdate();
+            curentVelosVector3 = SelfRigidbody.velocity;
             float distansDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
             // If the velocity moved by more than RangeLimitChange in one step, the previous
             // velocity is restored and scaled. It is scaled by downChange, or by downChange
