@@ -238,6 +238,7 @@ public class ShopMenu : MonoBehaviour
                 PlayerData.Gold -= playerData.carSetings[curentCar].prise;
 
                 goldText.text = PlayerData.Gold.ToString();
+                playerData.SaveData();
 
                 buyButtonGO.SetActive(false);
                 toGarageButton.SetActive(true);
