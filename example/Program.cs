@@ -46,7 +46,7 @@ public static class Program
                     Cars();
                     break;
                 case "ram":
-                    Ram(int.Parse(args[1]), int.Parse(args[2]), float.Parse(args[3]));
+                    Ram(int.Parse(args[1]), int.Parse(args[2]), float.Parse(args[3], CultureInfo.InvariantCulture));
                     break;
                 case "fall":
                     Fall(int.Parse(args[1]));

@@ -31,15 +31,12 @@ static class Play
         return Application.persistentDataPath;
     }
 
-    /// <summary>A new start with levels up to this one open, then this level's button and a frame.</summary>
-    public static string Mission(int level = 1)
+    /// <summary>From a first start's menu: levels up to this one opened, then its button and a frame.</summary>
+    public static void Mission(int level = 1)
     {
-        string folder = NewStart();
         PlayerData.highestLevel = level;
-        PlayerData.instance.SaveData();
-        NewStart(folder);
+        Find("MenuManager").GetComponent<MenuManager>().OpenLevels();
         Run("click Start", "click Steering1", "click Level" + level, "frames 1");
-        return folder;
     }
 
     /// <summary>Runs the example's commands and returns what they print.</summary>
