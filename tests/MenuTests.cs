@@ -126,6 +126,8 @@ public class MenuTests
         Assert.True(Play.Active("CarButton2"));
 
         Play.Run("click Back", "click Shop");
+        Assert.True(PlayerData.instance.carUpgrade[1].own);
+        Assert.Equal(500, PlayerData.Gold);
         Assert.True(Play.Active("ShopCar3"));
         Assert.False(Play.Active("Left"));
         Play.Run("click Right");
