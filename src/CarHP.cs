@@ -61,12 +61,15 @@ public class CarHP : MonoBehaviour
             damage = -damage;
 
         curretHP -= damage;
-        // HP stops at 0. RemoveFromList runs on every hit while HP is at zero, not only the first.
+        // HP stops at 0. RemoveFromList runs only on the hit that brings it there.
         if (curretHP <= 0)
         {
             curretHP = 0;
-            alive = false;
-            gameManagerScript.RemoveFromList(isBot, carSelfinList);
+            if (alive)
+            {
+                alive = false;
+                gameManagerScript.RemoveFromList(isBot, carSelfinList);
+            }
         }
 
 

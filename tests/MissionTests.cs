@@ -187,7 +187,8 @@ public class MissionTests
         Play.Mission();
         int gold = PlayerData.Gold;
 
-        Play.Run("fall 0");
+        // Hit again once down, it loses once and is paid once.
+        Play.Run("fall 0", "ram 1 0 30");
         Assert.Contains("Ad: interstitial", Play.Run("frames 75"));
         Assert.True(Play.Active("LoseMenu"));
         Assert.False(Play.Active("WinMenu"));
