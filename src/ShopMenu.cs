@@ -41,6 +41,7 @@ public class ShopMenu : MonoBehaviour
     /// -1 means no car is selected, and ShowCurretCar then hides every model.
     /// </summary>
     int curentCar = -1;
+    int boughtCar;
 
     void ShowStats(int id)
     {
@@ -227,14 +228,15 @@ public class ShopMenu : MonoBehaviour
 
     public void BuyCar()
     {
-        // Nothing happens unless the gold covers the price and the car is still unowned. curentCar
-        // stays on the bought car for ToGarageButton, unless it was the last unowned one, in which
-        // case CheckAllCarIsBought resets it to -1.
+        // Nothing happens unless the gold covers the price and the car is still unowned. boughtCar
+        // keeps the bought car for ToGarageButton, since CheckAllCarIsBought resets curentCar to -1
+        // once it was the last unowned one.
         if (PlayerData.Gold >= playerData.carSetings[curentCar].prise)
         {
             if (!playerData.carUpgrade[curentCar].own)
             {
                 playerData.carUpgrade[curentCar].own = true;
+                boughtCar = curentCar;
                 PlayerData.Gold -= playerData.carSetings[curentCar].prise;
 
                 goldText.text = PlayerData.Gold.ToString();
@@ -250,7 +252,7 @@ public class ShopMenu : MonoBehaviour
     public void ToGarageButton()
     {
         garageMenu.ShowGarage();
-        garageMenu.ShowCar(curentCar);
+        garageMenu.ShowCar(boughtCar);
     }
 
     void OnEnable()

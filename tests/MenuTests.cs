@@ -144,6 +144,9 @@ public class MenuTests
         Play.Run("click Back", "click Shop", "click Buy");
         Assert.True(Play.Active("AllBought"));
         Assert.False(Play.Find("Buy").GetComponent<Button>().interactable);
+        // The garage shows the last car bought, as after any purchase.
+        Play.Run("click ToGarage");
+        Assert.True(Play.Active("GarageCar12"));
     }
 
     [Fact]
