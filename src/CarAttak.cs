@@ -57,6 +57,9 @@ public class CarAttak : MonoBehaviour
     {
         if (unactive)
             return;
+        // A destroyed car stops: die does nothing.
+        if (!carSelfinList.carHP.alive)
+            state = State.die;
         mineTimer += Time.deltaTime;
 
         switch(state)
@@ -154,11 +157,12 @@ public class CarAttak : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // previousTarget blocks repeated hits on the same car until CoolDown clears it.
-        if(other.tag=="CarBody" && other.gameObject != selfGO && other.gameObject != previousTarget)
+        // previousTarget blocks repeated hits on the same car until CoolDown clears it. A destroyed
+        // car, already out of carList, deals no damage.
+        if(carSelfinList.carHP.alive && other.tag=="CarBody" && other.gameObject != selfGO && other.gameObject != previousTarget)
         {
             previousTarget = other.gameObject;
-            StartCoroutine(CoolDown());
+            StartCoroutine(CoolDown(previousTarget));
 
             Rigidbody targetRB = other.GetComponent<Rigidbody>();
             float relativeSpeed = Math.Abs(Vector3.Distance(selfRB.velocity, targetRB.velocity));
@@ -211,10 +215,12 @@ public class CarAttak : MonoBehaviour
         RCCAI.target = _target;
     }
     
-    System.Collections.IEnumerator CoolDown()
+    System.Collections.IEnumerator CoolDown(GameObject hitTarget)
     {
         yield return new WaitForSeconds(1f);
-        previousTarget = null;
+        // A later hit on another car keeps its own block.
+        if (previousTarget == hitTarget)
+            previousTarget = null;
     }
 
 

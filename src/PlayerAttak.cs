@@ -49,7 +49,7 @@ public class PlayerAttak : MonoBehaviour
         if (other.tag == "CarBody" && other.gameObject != selfGO && other.gameObject != previousTarget)
         {
             previousTarget = other.gameObject;
-            StartCoroutine(CoolDown());
+            StartCoroutine(CoolDown(previousTarget));
             Rigidbody rbEnemi = other.GetComponent<Rigidbody>();
             // Damage is dealt only when the relative speed is above 5 and this car's own speed is
             // above 5.
@@ -70,9 +70,11 @@ public class PlayerAttak : MonoBehaviour
 
         }
     }
-    IEnumerator CoolDown()
+    IEnumerator CoolDown(GameObject hitTarget)
     {
         yield return new WaitForSeconds(1);
-        previousTarget = null;
+        // A later hit on another car keeps its own block.
+        if (previousTarget == hitTarget)
+            previousTarget = null;
     }
 }

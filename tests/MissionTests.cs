@@ -126,6 +126,19 @@ public class MissionTests
         // After 7 seconds away, a new target.
         Play.Run("frames 350");
         AssertChasing(ai);
+
+        // Destroyed, it neither steers nor hits.
+        CarInList bot = Play.Game.carList[1];
+        bot.carHP.TakeDamage(bot.carHP.curretHP);
+        Vector3 target = ai.target;
+        foreach (CarInList car in Play.Game.carList)
+            car.GO.transform.position = car.GO.transform.position + new Vector3(1, 0, 0);
+        Play.Run("frames 6");
+        Assert.Equal(target.ToString(), ai.target.ToString());
+        hp = Play.Game.carList[0].carHP.curretHP;
+        bot.GO.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 20);
+        bot.GO.transform.GetChild(0).gameObject.SendMessage("OnTriggerEnter", Play.Game.carList[0].GO.GetComponent<Collider>());
+        Assert.Equal(hp, Play.Game.carList[0].carHP.curretHP);
     }
 
     /// <summary>The bot steers at a car, and follows it when it moves.</summary>
