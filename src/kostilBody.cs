@@ -20,6 +20,12 @@ public class kostilBody : MonoBehaviour
         StartCoroutine(updte());
     }
 
+    // Disabling the component alone keeps its coroutines, so OnEnable would start a second one.
+    void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     IEnumerator updte()
     {
         while (true)

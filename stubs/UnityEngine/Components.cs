@@ -36,6 +36,11 @@ namespace UnityEngine
         {
             Engine.StartRoutine(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopRoutines(this);
+        }
     }
 
     /// <summary>Position and rotation follow the parent; there is no scale.</summary>
