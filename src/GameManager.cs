@@ -333,7 +333,7 @@ public class GameManager : MonoBehaviour
                 enemiSliders[i].SetActive(true);
                 enemiSlidersSliders[i].maxValue = carList[i + 1].carHP.maxHP;
                 enemiSlidersSliders[i].value = carList[i + 1].carHP.curretHP;
-                enemyTexts[i].text = nameStrings[Random.RandomRange(0, nameStrings.Length - 1)];
+                enemyTexts[i].text = nameStrings[Random.RandomRange(0, nameStrings.Length)];
             }
             else
             {
