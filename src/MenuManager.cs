@@ -26,13 +26,10 @@ public class MenuManager : MonoBehaviour
 
     public void ShowActiveCar()
     {
-        int x = 0;
-        {
-            x = PlayerData.curentCar;
-        }
+        int activeCar = PlayerData.curentCar;
         for (int i = 0; i < cars.Length; i++)
         {
-            if (i == x)
+            if (i == activeCar)
             {
                 cars[i].SetActive(true);
             }
@@ -67,10 +64,10 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     public void OpenLevels()
     {
-        int a = 0;
-        if (openAllLevels) { a = 40; }
-        else { a = PlayerData.highestLevel; }
-        for(int i = 0; i< a; i++)
+        int levelsToOpen = 0;
+        if (openAllLevels) { levelsToOpen = 40; }
+        else { levelsToOpen = PlayerData.highestLevel; }
+        for(int i = 0; i< levelsToOpen; i++)
         {
             lvl_buttons[i].interactable = true;
             lvl_buttons[i].gameObject.transform.GetChild(1).GetComponent<Image>().enabled = false;
