@@ -10,7 +10,6 @@ public class ChooseNextMenu : MonoBehaviour
 
     public void OnStartButton()
     {
-        Button button = GetComponent<Button>();
         // A value of 1 shows the steering choice once. It is reset to 0 and saved first, so later
         // starts open chooseMenu directly.
         if(PlayerData.menuSteeringChoose == 1)

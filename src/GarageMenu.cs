@@ -99,17 +99,13 @@ public class GarageMenu : MonoBehaviour
 
         // Uses the same formula as GameManager.SetPlayerStat, so the garage shows the values the
         // car gets in a mission.
-        float x1 = playerData.carSetings[id].HP + (playerData.upStatsValue[0] * playerData.carUpgrade[id].up[0]);
-        Stats1.value = x1;
+        Stats1.value = playerData.carSetings[id].HP + (playerData.upStatsValue[0] * playerData.carUpgrade[id].up[0]);
 
-        float x2 = playerData.carSetings[id].DMG + (playerData.upStatsValue[1] * playerData.carUpgrade[id].up[1]);
-        Stats2.value = x2;
+        Stats2.value = playerData.carSetings[id].DMG + (playerData.upStatsValue[1] * playerData.carUpgrade[id].up[1]);
 
-        float x3 = playerData.carSetings[id].Speed +  (playerData.upStatsValue[2] * playerData.carUpgrade[id].up[2]);
-        Stats3.value = x3;
+        Stats3.value = playerData.carSetings[id].Speed +  (playerData.upStatsValue[2] * playerData.carUpgrade[id].up[2]);
 
-        float x4 = playerData.carSetings[id].Controll + (playerData.upStatsValue[3] * playerData.carUpgrade[id].up[3]);
-        Stats4.value = x4;
+        Stats4.value = playerData.carSetings[id].Controll + (playerData.upStatsValue[3] * playerData.carUpgrade[id].up[3]);
 
         up1Text.text = "Durability  " + (playerData.carSetings[id].HP + (playerData.upStatsValue[0] * playerData.carUpgrade[id].up[0]));
         up2Text.text = "Power  " + (playerData.carSetings[id].DMG + (playerData.upStatsValue[1] * playerData.carUpgrade[id].up[1]));

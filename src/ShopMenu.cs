@@ -125,13 +125,12 @@ public class ShopMenu : MonoBehaviour
     /// </summary>
     void ButtonControl()
     {
-        int tempCurCar = curentCar;
         bool rightOpen = false;
         bool leftOpen = false;
 
         toGarageButton.SetActive(false);
 
-        for (int j = tempCurCar + 1; j < cars.Length; j++)
+        for (int j = curentCar + 1; j < cars.Length; j++)
         {
             if (!playerData.carUpgrade[j].own)
             {
@@ -141,7 +140,7 @@ public class ShopMenu : MonoBehaviour
 
         }
 
-        for(int j = 0; j < tempCurCar; j++)
+        for(int j = 0; j < curentCar; j++)
         {
             if(!playerData.carUpgrade[j].own)
             {
