@@ -31,14 +31,14 @@ public class CarHP : MonoBehaviour
     /// </summary>
     private void SetParaticles()
     {
-        if ((float)curretHP / (float)maxHP < 0.7f)
+        if ((float)curretHP / maxHP < 0.7f)
         {
             paraticliesWight.SetActive(true);
             paraticliesBlack.SetActive(false);
             paraticliesExplosion.SetActive(false);
         }
 
-        if ((float)curretHP / (float)maxHP < 0.3f)
+        if ((float)curretHP / maxHP < 0.3f)
         {
             paraticliesWight.SetActive(false);
             paraticliesBlack.SetActive(true);
