@@ -38,8 +38,8 @@ public class SpavnManager : MonoBehaviour
         spavns[playerPoz] = true;
 
         GameObject GO = Instantiate(PlayersCars[playerCarId], spavnPoints[playerPoz].position, spavnPoints[playerPoz].rotation);
-        CarInList carList = new CarInList(GO, GO.GetComponent<CarHP>(), 1, false, playerCarId);
-        gameManagerScript.carList.Add(carList);
+        CarInList carInList = new CarInList(GO, GO.GetComponent<CarHP>(), 1, false, playerCarId);
+        gameManagerScript.carList.Add(carInList);
         Debug.Log("playerPoz spavn id" + playerPoz);
     }
 
@@ -74,14 +74,14 @@ public class SpavnManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Steps id points forward from the player, wrapping from 7 back to 0.
+    /// Steps that many points forward from the player, wrapping from 7 back to 0.
     /// </summary>
-    int NextInt(int id)
+    int NextInt(int steps)
     {
         int num = playerPoz;
-        while(id > 0)
+        while(steps > 0)
         {
-            id--;
+            steps--;
             num++;
             if(num >= 8)
             {
@@ -95,13 +95,13 @@ public class SpavnManager : MonoBehaviour
     /// Each enemy takes the lowest-numbered free point. When no point is free, no car is created
     /// for that pass.
     /// </summary>
-    private void CreateRandom(int id)
+    private void CreateRandom(int numbersOfEnemy)
     {
-        for (int j = 0; j < id; j++)
+        for (int j = 0; j < numbersOfEnemy; j++)
         {
             int i = Random.Range(0, 7);
             
-            bool isTrue = false;
+            bool created = false;
             for (int k = 0; k < 8; k++)
             {
 
@@ -111,9 +111,9 @@ public class SpavnManager : MonoBehaviour
                     i = 0;
                 }
 
-                if (!isTrue && !spavns[k])
+                if (!created && !spavns[k])
                 {
-                    isTrue = true;
+                    created = true;
                     CreateEnemy(k);
                 }
             }
@@ -125,8 +125,8 @@ public class SpavnManager : MonoBehaviour
         spavns[spavnId] = true;
         int choiseEn = ChoiseEnemiCar();
         GameObject GO = Instantiate(EnemyCars[choiseEn], spavnPoints[spavnId].position, spavnPoints[spavnId].rotation);
-        CarInList carList = new CarInList(GO, GO.GetComponent<CarHP>(), 1, true, choiseEn);
-        gameManagerScript.carList.Add(carList);
+        CarInList carInList = new CarInList(GO, GO.GetComponent<CarHP>(), 1, true, choiseEn);
+        gameManagerScript.carList.Add(carInList);
         Debug.Log("spavn id" + spavnId);
     }
 
@@ -138,10 +138,10 @@ public class SpavnManager : MonoBehaviour
     int ChoiseEnemiCar()
     {
         int num = Random.Range(0, 11);
-        bool t = false;
+        bool found = false;
         for (int i = 0; i < 12; i++)
         {
-            if (!t)
+            if (!found)
             {
                 if (HaveThisCar(num))
                 {
@@ -153,7 +153,7 @@ public class SpavnManager : MonoBehaviour
                 }
                 else
                 {
-                    t = true;
+                    found = true;
                 }
             }
         }
@@ -168,15 +168,15 @@ public class SpavnManager : MonoBehaviour
     {
         
         
-        bool t = false;
+        bool have = false;
         for (int i = 0; i < 12; i++)
         {
             if (idOfChoisenCars[i] == id)
             {
-                t = true;
+                have = true;
             }
         }
-        return t;
+        return have;
     }
     
 }
