@@ -53,8 +53,8 @@ public class PlayerAttak : MonoBehaviour
             Rigidbody rbEnemi = other.GetComponent<Rigidbody>();
             // Damage is dealt only when the relative speed is above 5 and this car's own speed is
             // above 5.
-            float distance = System.Math.Abs(Vector3.Distance(selfRB.velocity, rbEnemi.velocity));
-            if (distance > 5)
+            float relativeSpeed = System.Math.Abs(Vector3.Distance(selfRB.velocity, rbEnemi.velocity));
+            if (relativeSpeed > 5)
             {
 
                 if (System.Math.Abs(selfRB.velocity.magnitude) > 5f)
